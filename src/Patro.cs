@@ -44,11 +44,11 @@ namespace Stavitel
                 // Compare kraje
                 try
                 {
-                    // These loops start at 1, so cell [0,0] is never compared with the floor
-                    // below.
-                    if (X > 1)
+                    // This loop starts at 0 and runs on a floor one cell wide too, so the
+                    // corners are compared with the floor below as well.
+                    if (X > 0)
                     {
-                        for (int i = 1; i < X; i++)
+                        for (int i = 0; i < X; i++)
                         {
                             // Matching one colour with the cell directly below on the first or
                             // last row counts as a conflict.

@@ -136,9 +136,8 @@ namespace Stavitel
                     break;
                 }
             }
-            // The output file keeps the input name with ".in" replaced by ".39". Replace changes
-            // every occurrence in the path, folder names included.
-            Patro.WriteToFile(file.Replace(".in", ".39"), patra.ToArray(), "P", X, Y);
+            // The output file keeps the input name with its extension changed to ".39".
+            Patro.WriteToFile(Path.ChangeExtension(file, ".39"), patra.ToArray(), "P", X, Y);
         }
 
         /// <summary>
@@ -189,7 +188,7 @@ namespace Stavitel
                     break;
                 }
             }
-            Patro.WriteToFile(file.Replace(".in", ".39"), patra.ToArray(), "D", X, Y);
+            Patro.WriteToFile(Path.ChangeExtension(file, ".39"), patra.ToArray(), "D", X, Y);
         }
 
         /// <summary>
@@ -251,7 +250,7 @@ namespace Stavitel
                     break;
                 }
             }
-            Patro.WriteToFile(file.Replace(".in", ".39"), Patra.ToArray(), "PB", X, Y);
+            Patro.WriteToFile(Path.ChangeExtension(file, ".39"), Patra.ToArray(), "PB", X, Y);
 
         }
 
@@ -309,7 +308,7 @@ namespace Stavitel
                     break;
                 }
             }
-            Patro.WriteToFile(file.Replace(".in", ".39"), Patra.ToArray(), "DB", X, Y);
+            Patro.WriteToFile(Path.ChangeExtension(file, ".39"), Patra.ToArray(), "DB", X, Y);
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ namespace Stavitel.Tests
     /// </summary>
     public class ProgramTests
     {
-        // The output name replaces every ".in" in the path, so the folder name has no dot.
         static string Run(params string[] nameAndText)
         {
             string dir = Path.Combine(Path.GetTempPath(), "stavitel" + Guid.NewGuid().ToString("N"));
@@ -46,13 +45,13 @@ namespace Stavitel.Tests
         [Fact]
         public void TypePBPassesOverABlockThatRepeatsAColourBesideOrBelow()
         {
-            // Floor 1: the second R would touch the first, so B comes. Floor 2: B would stand on
-            // the B below, so G comes.
+            // Floor 1: the second R would touch the first, so B comes. Floor 2: R would stand on
+            // the R below in the corner, so B comes.
             string dir = Run("pb.in", "3 1 PB\nr 1x1 3\nb 1x1 2\ng 1x1 1\n");
             Assert.Equal(new[] {
                 "3 1 PB",
                 "1 1 1 R 1x1", "1 2 1 B 1x1", "1 3 1 R 1x1",
-                "2 1 1 R 1x1", "2 2 1 G 1x1", "2 3 1 B 1x1" }, Output(dir, "pb.39"));
+                "2 1 1 B 1x1", "2 2 1 R 1x1", "2 3 1 G 1x1" }, Output(dir, "pb.39"));
         }
 
         [Fact]
@@ -62,7 +61,8 @@ namespace Stavitel.Tests
             Assert.Equal(new[] {
                 "2 2 DB",
                 "1 1 1 G 2x2",
-                "2 1 1 R 1x1", "2 1 2 B 1x1", "2 2 1 B 1x1", "2 2 2 R 1x1" }, Output(dir, "db.39"));
+                "2 1 1 R 1x1", "2 1 2 B 1x1", "2 2 1 B 1x1", "2 2 2 R 1x1",
+                "3 1 1 B 1x1", "3 1 2 R 1x1", "3 2 1 R 1x1", "3 2 2 B 1x1" }, Output(dir, "db.39"));
         }
 
         [Fact]

@@ -35,6 +35,10 @@ namespace Stavitel.Tests
             new Kostka('b', 2, 2).Place(under, 0, 0, false);
             Assert.True(floor.EdgeColorMatch(new Kostka('b', 1, 1), 1, 0, false, under));
             Assert.False(floor.EdgeColorMatch(new Kostka('g', 1, 1), 1, 0, false, under));
+
+            Patro column = new Patro(1, 2);
+            new Kostka('r', 1, 2).Place(column, 0, 0, false);
+            Assert.True(new Patro(1, 2).EdgeColorMatch(new Kostka('r', 1, 1), 0, 0, false, column));
         }
 
         [Fact]
