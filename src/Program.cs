@@ -22,10 +22,10 @@ namespace Stavitel
             {
                 // Beru .in soubor ( první vstup: seznam všech kostek )
                 StreamReader Input = new StreamReader(InFiles[i]);
-                string params_ = Input.ReadLine();
+                string prvni_info = Input.ReadLine();
                 // Empty pieces are dropped so runs of several spaces between fields do not shift
                 // the indexes.
-                string[] prvni_info_parsed = params_.Split(new char[] { ' ' }).Where(item => item != "").ToArray();
+                string[] prvni_info_parsed = prvni_info.Split(new char[] { ' ' }).Where(item => item != "").ToArray();
                 // int [rozmer X] [rozmer Y] [typ patra] 
                 int X = int.Parse(prvni_info_parsed[0]);
                 int Y = int.Parse(prvni_info_parsed[1]);
